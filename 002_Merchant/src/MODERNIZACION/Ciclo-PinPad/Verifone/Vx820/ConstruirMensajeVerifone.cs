@@ -1,0 +1,186 @@
+using System;
+using MerchantPOS.Properties;
+
+namespace MerchantPOS.Verifone.Vx820
+{
+    class ConstruirMensajeVerifone
+    {
+        string MontoTransaccion;
+
+        //inicializacion de algunos datos de comando
+        internal ConstruirMensajeVerifone()
+        {
+            minPIN = Utilidades.StringToHexa("04");
+            maxPIN = Utilidades.StringToHexa("06");
+            nullFlag = Utilidades.StringToHexa("N");
+            mensaje1 = Utilidades.StringToHexa("COMPRA MAESTRO");
+            mensaje3 = Utilidades.StringToHexa("  TRANSACCION  ");
+            mensaje4 = Utilidades.StringToHexa("     COMPLETADA");
+            mensaje5 = Utilidades.StringToHexa(" PK ACTUALIZADA");
+            mensaje6 = Utilidades.StringToHexa(" /CARGADA      ");
+            MensajeInicial = Utilidades.StringToHexa("** SolvaTia **");
+            MensajeProcesado = Utilidades.StringToHexa("PROCESANDO");
+            Flag3DES = Utilidades.StringToHexa("1");
+            IndicadorMonto = "4D54";
+            IndicadorMontoAdicional = "4D41";
+            MontoMontoAdicionalEMV = Utilidades.StringToHexa("0".PadLeft(12, '0'));
+            separador = "1C";
+            limpiarMsj = "1A";
+        }
+
+        #region Propiedades
+        internal string TimeOutMensaje { get; set; }
+        internal string minPIN { get; set; }
+        internal string maxPIN { get; set; }
+        internal string nullFlag { get; set; }
+        internal string LlaveTrabajo { get; set; }
+        internal string mensaje1 { get; set; }
+        internal string mensaje3 { get; set; }
+        internal string mensaje4 { get; set; }
+
+        internal string MensajeInicial { get; set; }
+        internal string MensajeProcesado { get; set; }
+        internal string Flag3DES { get; set; }
+        internal string separador { get; set; }
+        internal string limpiarMsj { get; set; }
+        #region Indicadores de Monto
+        internal string IndicadorMonto { get; set; }
+        internal string IndicadorMontoAdicional { get; set; }
+        internal string MontoMontoAdicionalEMV { get; set; }
+        internal string TipoTransaccionEMV { get; set; }
+        #endregion
+        internal string IndiceMasterKey { get; private set; }
+        internal string mensaje5 { get; set; }
+        internal string mensaje6 { get; set; }
+
+        internal string mensaje2
+        {
+            get { return MontoTransaccion; }
+            set { MontoTransaccion = Utilidades.StringToHexa((Convert.ToDecimal(value) / 100).ToString("N2")).ToUpper(); }
+        }
+
+        #endregion
+
+        #region construcción de mensajes
+
+        #region Operaciones E... 
+        internal byte[] E01(MerchantPOS.Trazas.MensajeISO __trazaVpos)
+        {
+            TipoTransaccionEMV = Utilidades.StringToHexa(Settings.Default.TipoTransaccionEMV);
+            return Utilidades.HexToByteArray(TipoTransaccionEMV + IndicadorMonto + Utilidades.StringToHexa(__trazaVpos.DE004) + IndicadorMontoAdicional + MontoMontoAdicionalEMV);
+        }
+
+        /*se la adicion de los bytes de inicio y finalizacion se realiza en el ensamblador de paquete general*/
+        internal byte[] E02(MerchantPOS.Trazas.MensajeISO __trazaVpos)
+        {
+            IndiceMasterKey = Utilidades.StringToHexa(Settings.Default.IndiceMasterKey);
+            validacionDatos(ref __trazaVpos);
+            return Utilidades.HexToByteArray(IndiceMasterKey + LlaveTrabajo + minPIN + maxPIN + nullFlag + mensaje1 +
+                    separador + mensaje2 + separador + MensajeProcesado + separador + Flag3DES);
+        }
+        /* solo aplica para envio de EMV tarjeta con chip */
+        internal byte[] E0B(MerchantPOS.Trazas.MensajeISO __trazaVpos)
+        {
+            TipoTransaccionEMV = Utilidades.StringToHexa(Settings.Default.TipoTransaccionEMV);
+            IndiceMasterKey = Utilidades.StringToHexa(Settings.Default.IndiceMasterKey);
+            validacionDatos(ref __trazaVpos);
+            return Utilidades.HexToByteArray(TipoTransaccionEMV + IndicadorMonto + Utilidades.StringToHexa(__trazaVpos.DE004) + IndicadorMontoAdicional + MontoMontoAdicionalEMV + IndiceMasterKey 
+                +LlaveTrabajo + minPIN + maxPIN + nullFlag + mensaje1 +separador + mensaje2 + separador + MensajeProcesado + separador + Flag3DES);
+        }
+
+        internal byte[] E03(MerchantPOS.Trazas.MensajeISO __trazaVpos)
+        {
+            char action;
+            string datosEMV = string.Empty;
+            TAGS idTag = TAGS.T4F;
+            switch (__trazaVpos.DE039)
+            {
+                case "00":
+                    action = '0';
+                    if (__trazaVpos.DE055 != null && __trazaVpos.DE055 != "")
+                    {
+                        TagEMV.DesgloseChip(0, __trazaVpos.DE055.Length.ToString().PadLeft(3, '0') + __trazaVpos.DE055, ref idTag, 'V');
+                    }
+                    break;
+
+                case "90":
+                case "91":
+                case "96":
+                case "97":
+                    __trazaVpos.DE039 = "FF";
+                    action = '2';
+                    break;
+                default:
+                    action = '1';
+                    break;
+            }
+            System.Collections.Generic.Dictionary<string, string> tagMensaje = new System.Collections.Generic.Dictionary<string, string>();
+            tagMensaje.Add("0091", TagEMV.T91);
+            tagMensaje.Add("0071", TagEMV.T71);
+            tagMensaje.Add("0072", TagEMV.T72);
+            foreach (var item in tagMensaje)
+            {
+                datosEMV += ((item.Value == null) ? item.Key + "0100" : item.Key + Utilidades.EnteroToHexa(Utilidades.StringToArrayInt((item.Value.Length / 2).ToString(), 2)) + item.Value);
+            }
+            return Utilidades.HexToByteArray(Utilidades.StringToHexa(__trazaVpos.DE039 + action.ToString() + datosEMV));
+        }
+
+        internal byte[] Z62(MerchantPOS.Trazas.MensajeISO __trazaVpos)
+        {
+            validacionDatos(ref __trazaVpos);
+            return Utilidades.HexToByteArray("2E"+Utilidades.StringToHexa(__trazaVpos.DE002) + separador + LlaveTrabajo + minPIN + maxPIN + nullFlag + mensaje1 +
+                    separador + mensaje2 + separador + MensajeProcesado + separador + Flag3DES);
+        }
+
+        internal byte[] Z90()
+        {
+            string ModoLecturaH, DispositivoLecturaH;
+
+            ModoLecturaH = Utilidades.StringToHexa(Settings.Default.ModoLecura).PadLeft(2, '0');
+            DispositivoLecturaH = Utilidades.StringToHexa(Settings.Default.DispositivoLectura).PadLeft(2, '0');
+
+            return Utilidades.HexToByteArray(ModoLecturaH + DispositivoLecturaH);
+        }
+
+        internal void validacionDatos(ref MerchantPOS.Trazas.MensajeISO __d)
+        {
+            if (__d.DE004 == null) __d.DE004 = "0".PadLeft(12, '0');
+            mensaje2 = __d.DE004;
+            if (__d.DE056 == null) __d.DE056 = "1234567890ABCDEF1234567890ABCDEF";
+            LlaveTrabajo = Utilidades.StringToHexa(__d.DE056);
+        }
+        
+        internal byte[] SeleccionVerificacionLlaves(out string __p)
+        {
+            if (Principal.financiero)
+                __p = "*" + Principal.detalles.codigoInicio;
+            else
+                __p = "Z8";
+            return Utilidades.HexToByteArray(Utilidades.StringToHexa(Settings.Default.IndiceMasterKey));
+        }
+
+        internal byte[] Z3(int __i, out string __p)
+        {
+            if (__i != 3)
+                __p = "FIN";
+            else
+                __p = "E07";
+            return Utilidades.HexToByteArray(Utilidades.StringToHexa("3") + limpiarMsj + separador + ((__i == 1) ? mensaje3 : mensaje5) + separador + ((__i == 1) ? mensaje4 : mensaje6));
+        }
+
+        internal byte[] Z8(out string __p)
+        {
+            if (!Principal.financiero && Settings.Default.Solicitud_CargaPk)
+                __p = "*E06";
+            else
+            {
+                Principal.financiero = true;
+                __p = "FIN";
+            }
+            return Utilidades.HexToByteArray(MensajeInicial);
+        }
+
+        #endregion
+        #endregion
+    }
+}
