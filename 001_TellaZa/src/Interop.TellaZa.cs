@@ -299,5 +299,157 @@ namespace TellaZa {
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         [System.Runtime.InteropServices.DispId(-552)]
         public virtual extern void AboutBox();
+        
+        public virtual extern event _DZaldetorScaleEvents_ErrorEventEventHandler ErrorEvent;
+        
+        public virtual extern event _DZaldetorScaleEvents_DataEventEventHandler DataEvent;
+        
+        public virtual extern event _DZaldetorScaleEvents_RecvEventEventHandler RecvEvent;
+        
+        public virtual extern event _DZaldetorScaleEvents_RecvEventStringEventHandler RecvEventString;
+        
+        public virtual extern event _DZaldetorScaleEvents_StateEventEventHandler StateEvent;
+    }
+    
+    [System.Runtime.InteropServices.ComImport()]
+    [System.Runtime.InteropServices.Guid("BF983600-D316-4AD1-B8F1-13F61B80783A")]
+    [System.Runtime.InteropServices.CoClass(typeof(ZaldetorScaleClass))]
+    public interface ZaldetorScale : _DZaldetorScale, _DZaldetorScaleEvents_Event {
+    }
+    
+    [System.Runtime.InteropServices.ComVisible(false)]
+    [System.Runtime.InteropServices.ComEventInterface(typeof(_DZaldetorScaleEvents), typeof(_DZaldetorScaleEvents_EventProvider))]
+    [System.Runtime.InteropServices.TypeLibType(System.Runtime.InteropServices.TypeLibTypeFlags.FHidden)]
+    public interface _DZaldetorScaleEvents_Event {
+        
+        event _DZaldetorScaleEvents_ErrorEventEventHandler ErrorEvent;
+        
+        event _DZaldetorScaleEvents_DataEventEventHandler DataEvent;
+        
+        event _DZaldetorScaleEvents_RecvEventEventHandler RecvEvent;
+        
+        event _DZaldetorScaleEvents_RecvEventStringEventHandler RecvEventString;
+        
+        event _DZaldetorScaleEvents_StateEventEventHandler StateEvent;
+    }
+    
+    internal sealed class _DZaldetorScaleEvents_EventProvider : _DZaldetorScaleEvents_Event, System.IDisposable {
+        
+        private System.Runtime.InteropServices.ComTypes.IConnectionPointContainer m_ConnectionPointContainer;
+        
+        private System.Collections.ArrayList m_aEventSinkHelpers;
+        
+        private System.Runtime.InteropServices.ComTypes.IConnectionPoint m_ConnectionPoint;
+        
+        public _DZaldetorScaleEvents_EventProvider(object obj) {
+            this.m_ConnectionPointContainer = ((System.Runtime.InteropServices.ComTypes.IConnectionPointContainer)(obj));
+        }
+        
+        private void Init() {
+            System.Runtime.InteropServices.ComTypes.IConnectionPoint ppCP = null;
+            System.Guid riid = typeof(_DZaldetorScaleEvents).GUID;
+            this.m_ConnectionPointContainer.FindConnectionPoint(ref riid, out ppCP);
+            this.m_ConnectionPoint = ppCP;
+            this.m_aEventSinkHelpers = new System.Collections.ArrayList();
+        }
+        
+        private void Agregar(System.Action<_DZaldetorScaleEvents_SinkHelper> asignar) {
+            lock (this) {
+                if ((this.m_ConnectionPoint == null)) {
+                    this.Init();
+                }
+                _DZaldetorScaleEvents_SinkHelper helper = new _DZaldetorScaleEvents_SinkHelper();
+                int pdwCookie = 0;
+                this.m_ConnectionPoint.Advise(helper, out pdwCookie);
+                helper.m_dwCookie = pdwCookie;
+                asignar(helper);
+                this.m_aEventSinkHelpers.Add(helper);
+            }
+        }
+        
+        private void Quitar(System.Func<_DZaldetorScaleEvents_SinkHelper, System.Delegate> delegado, System.Delegate handler) {
+            lock (this) {
+                if ((this.m_aEventSinkHelpers == null)) {
+                    return;
+                }
+                for (int i = 0; (i < this.m_aEventSinkHelpers.Count); i++) {
+                    _DZaldetorScaleEvents_SinkHelper helper = ((_DZaldetorScaleEvents_SinkHelper)(this.m_aEventSinkHelpers[i]));
+                    if (((delegado(helper) != null) && delegado(helper).Equals(handler))) {
+                        this.m_aEventSinkHelpers.RemoveAt(i);
+                        this.m_ConnectionPoint.Unadvise(helper.m_dwCookie);
+                        if ((this.m_aEventSinkHelpers.Count == 0)) {
+                            this.Liberar();
+                        }
+                        return;
+                    }
+                }
+            }
+        }
+        
+        private void Liberar() {
+            if (System.Runtime.InteropServices.Marshal.IsComObject(this.m_ConnectionPoint)) {
+                System.Runtime.InteropServices.Marshal.ReleaseComObject(this.m_ConnectionPoint);
+            }
+            this.m_ConnectionPoint = null;
+            this.m_aEventSinkHelpers = null;
+        }
+        
+        public event _DZaldetorScaleEvents_ErrorEventEventHandler ErrorEvent {
+            add {
+                this.Agregar(delegate(_DZaldetorScaleEvents_SinkHelper s) { s.m_ErrorEventDelegate = value; });
+            }
+            remove {
+                this.Quitar(delegate(_DZaldetorScaleEvents_SinkHelper s) { return s.m_ErrorEventDelegate; }, value);
+            }
+        }
+        
+        public event _DZaldetorScaleEvents_DataEventEventHandler DataEvent {
+            add {
+                this.Agregar(delegate(_DZaldetorScaleEvents_SinkHelper s) { s.m_DataEventDelegate = value; });
+            }
+            remove {
+                this.Quitar(delegate(_DZaldetorScaleEvents_SinkHelper s) { return s.m_DataEventDelegate; }, value);
+            }
+        }
+        
+        public event _DZaldetorScaleEvents_RecvEventEventHandler RecvEvent {
+            add {
+                this.Agregar(delegate(_DZaldetorScaleEvents_SinkHelper s) { s.m_RecvEventDelegate = value; });
+            }
+            remove {
+                this.Quitar(delegate(_DZaldetorScaleEvents_SinkHelper s) { return s.m_RecvEventDelegate; }, value);
+            }
+        }
+        
+        public event _DZaldetorScaleEvents_RecvEventStringEventHandler RecvEventString {
+            add {
+                this.Agregar(delegate(_DZaldetorScaleEvents_SinkHelper s) { s.m_RecvEventStringDelegate = value; });
+            }
+            remove {
+                this.Quitar(delegate(_DZaldetorScaleEvents_SinkHelper s) { return s.m_RecvEventStringDelegate; }, value);
+            }
+        }
+        
+        public event _DZaldetorScaleEvents_StateEventEventHandler StateEvent {
+            add {
+                this.Agregar(delegate(_DZaldetorScaleEvents_SinkHelper s) { s.m_StateEventDelegate = value; });
+            }
+            remove {
+                this.Quitar(delegate(_DZaldetorScaleEvents_SinkHelper s) { return s.m_StateEventDelegate; }, value);
+            }
+        }
+        
+        public void Dispose() {
+            lock (this) {
+                if ((this.m_ConnectionPoint == null)) {
+                    return;
+                }
+                foreach (_DZaldetorScaleEvents_SinkHelper helper in this.m_aEventSinkHelpers) {
+                    this.m_ConnectionPoint.Unadvise(helper.m_dwCookie);
+                }
+                this.Liberar();
+            }
+            System.GC.SuppressFinalize(this);
+        }
     }
 }

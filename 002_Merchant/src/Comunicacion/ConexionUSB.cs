@@ -268,7 +268,7 @@ namespace MerchantPOS.Comunicacion
 
         #endregion
 
-        internal String ConexionPinPad(ref String p1, ref Trazas.MensajeISO __trazaEntrada_VPOS, ref SerialPort puerto, ref OpenIsoBanesco.Iso8583 __trazaSalida_VPOS)
+        internal String ConexionPinPad(ref String p1, ref Trazas.MensajeISO __trazaEntrada_VPOS, ref SerialPort puerto, ref OpenIsoLanverix.Iso8583 __trazaSalida_VPOS)
         {
 
             String __datRespuesta = String.Empty;

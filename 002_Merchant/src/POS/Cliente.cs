@@ -30,7 +30,7 @@ namespace MerchantPOS.POS
             try
             {
                 //Establezco el codigo ISO
-                OpenIsoBanesco.Iso8583 __iso = new OpenIsoBanesco.Iso8583();
+                OpenIsoLanverix.Iso8583 __iso = new OpenIsoLanverix.Iso8583();
 
                 //Se le informa el tipo de operacion CODIGO DE PROCESAMIENTO
                 __iso[3] = "004000";
@@ -81,7 +81,7 @@ namespace MerchantPOS.POS
             Objetos.RespuestaSolvaTia __result = new Objetos.RespuestaSolvaTia();
 
             bool intentos = false;
-            OpenIsoBanesco.Iso8583 __iso = new OpenIsoBanesco.Iso8583();
+            OpenIsoLanverix.Iso8583 __iso = new OpenIsoLanverix.Iso8583();
             DetalleRecibo recibo = new DetalleRecibo();
 
             string __responsePOS = String.Empty;
@@ -251,7 +251,7 @@ namespace MerchantPOS.POS
             Objetos.DataBlockSolvaTia __result = new Objetos.DataBlockSolvaTia();
 
             bool intentos = false;
-            OpenIsoBanesco.Iso8583 __iso = new OpenIsoBanesco.Iso8583();
+            OpenIsoLanverix.Iso8583 __iso = new OpenIsoLanverix.Iso8583();
             DetalleRecibo recibo = new DetalleRecibo();
 
             string __responsePOS = String.Empty;
@@ -504,7 +504,7 @@ namespace MerchantPOS.POS
                      "}";
                 }
 
-                OpenIsoBanesco.Iso8583 __iso = new OpenIsoBanesco.Iso8583();
+                OpenIsoLanverix.Iso8583 __iso = new OpenIsoLanverix.Iso8583();
 
                 __iso.Unpack(BinaryGetBytes(Datablock), 0);
 
@@ -865,5 +865,15 @@ namespace MerchantPOS.POS
 
     class Servidor
     {
+        /// <summary>
+        /// Hospeda el servicio Cliente (ICliente) en la dirección del app.config hasta que se detenga el proceso
+        /// </summary>
+        static void Main()
+        {
+            ServiceHost __host = new ServiceHost(typeof(Cliente));
+            __host.Open();
+            Console.WriteLine("MerchantPOS escuchando en " + __host.Description.Endpoints[0].Address);
+            System.Threading.Thread.Sleep(System.Threading.Timeout.Infinite);
+        }
     }
 }

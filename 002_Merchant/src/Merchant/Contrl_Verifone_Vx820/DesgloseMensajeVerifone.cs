@@ -1,6 +1,7 @@
 namespace MerchantPOS.Verifone.Vx820
 {
     using MerchantPOS.Trazas;
+    using VPOS_Comercios;
     using System;
 
     internal class DesgloseMensajeVerifone
@@ -25,7 +26,7 @@ namespace MerchantPOS.Verifone.Vx820
             }
         }
 
-        internal string OperacionChip(bool SolicitoPIN, ref TagEMV TagEMVFlujo, ref MensajeISO __datosVpos, ref OpenIsoBanesco.Iso8583 __trazaToMercury, ref string __tipoOperacion)
+        internal string OperacionChip(bool SolicitoPIN, ref TagEMV TagEMVFlujo, ref MensajeISO __datosVpos, ref OpenIsoLanverix.Iso8583 __trazaToMercury, ref string __tipoOperacion)
         {
             
             if (this.codigoOperacion == "00")
@@ -100,7 +101,7 @@ namespace MerchantPOS.Verifone.Vx820
             return this.codigoOperacion;
         }
 
-        internal string OperacionBanda(bool SolicitoPIN, Modo_Captura.Track __banda, ref MensajeISO __datosVpos, ref OpenIsoBanesco.Iso8583 __trazaToMercury, ref string __tipoOperacion)
+        internal string OperacionBanda(bool SolicitoPIN, Modo_Captura.Track __banda, ref MensajeISO __datosVpos, ref OpenIsoLanverix.Iso8583 __trazaToMercury, ref string __tipoOperacion)
         {
             if (this.codigoOperacion == "00")
             {
@@ -120,7 +121,7 @@ namespace MerchantPOS.Verifone.Vx820
             return this.codigoOperacion;
         }
 
-        internal string Compras(ref MensajeISO __datosVpos, ref OpenIsoBanesco.Iso8583 __trazaToMercury, ref TagEMV __tagEMV, ref Modo_Captura.Track __banda, ref string __codigoAdicional)
+        internal string Compras(ref MensajeISO __datosVpos, ref OpenIsoLanverix.Iso8583 __trazaToMercury, ref TagEMV __tagEMV, ref Modo_Captura.Track __banda, ref string __codigoAdicional)
         {
             if (this.codigoOperacion.Equals("00"))
             {

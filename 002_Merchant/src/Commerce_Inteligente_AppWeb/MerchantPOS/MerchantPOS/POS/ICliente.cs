@@ -1,5 +1,5 @@
 using System.ServiceModel;
-using MerchantPOS.Objetos;
+using static MerchantPOS.Objetos;
 
 namespace MerchantPOS.POS
 {
