@@ -581,7 +581,7 @@ namespace MerchantPOS.POS
             __result.CodigoRespuesta = 0;
             __result.Exito = true;
 
-            if (__result.Mensaje == "000000000")
+            if (__result.Mensaje == "0000000000")
             {
                 __result.Exito = false;
                 __result.CodigoRespuesta = 1;
