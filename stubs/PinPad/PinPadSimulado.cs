@@ -42,6 +42,8 @@ namespace PinPadSimulado
         public string Puerto { get; private set; }
 
         private readonly int maestro, esclavo;
+        private readonly Thread lector;
+        private volatile bool activo = true;
         private readonly List<byte> entrada = new List<byte>();
         private string monto = "000000000000";
         private int contador;                       // ATC de la tarjeta
@@ -57,21 +59,27 @@ namespace PinPadSimulado
             tcgetattr(esclavo, modos);
             cfmakeraw(modos);
             tcsetattr(esclavo, 0, modos);
-            new Thread(Leer) { IsBackground = true }.Start();
+            lector = new Thread(Leer) { IsBackground = true };
+            lector.Start();
         }
 
         public void Dispose()
         {
-            close(esclavo);
-            close(maestro);
+            activo = false;
+            lector.Join();
         }
 
+        // El hilo lector cierra el pty al terminar, para que su descriptor no se reutilice mientras lee
         private void Leer()
         {
             byte[] bloque = new byte[4096];
-            int leidos;
-            while ((leidos = (int)read(maestro, bloque, (IntPtr)bloque.Length)) > 0)
+            int[] espera = { maestro, 1 };             // struct pollfd { fd; events = POLLIN; revents }
+            int leidos = 1;
+            while (activo && leidos > 0)
             {
+                if (poll(espera, (IntPtr)1, 100) <= 0)
+                    continue;
+                leidos = (int)read(maestro, bloque, (IntPtr)bloque.Length);
                 lock (this)
                 {
                     entrada.AddRange(bloque.Take(leidos));
@@ -85,6 +93,8 @@ namespace PinPadSimulado
                     }
                 }
             }
+            close(esclavo);
+            close(maestro);
         }
 
         // Extrae una trama completa de la entrada y la atiende; false si falta por llegar
@@ -337,6 +347,7 @@ namespace PinPadSimulado
         [DllImport("libc")] private static extern IntPtr ptsname(int fd);
         [DllImport("libc")] private static extern int open(string ruta, int flags);
         [DllImport("libc")] private static extern int close(int fd);
+        [DllImport("libc")] private static extern int poll(int[] fds, IntPtr cantidad, int milisegundos);
         [DllImport("libc")] private static extern int tcgetattr(int fd, byte[] modos);
         [DllImport("libc")] private static extern void cfmakeraw(byte[] modos);
         [DllImport("libc")] private static extern int tcsetattr(int fd, int accion, byte[] modos);

@@ -25,6 +25,8 @@ namespace MerchantPOS.Tests
             Settings.Default["Solicitud_CargaPk"] = false;
             Settings.Default["idInicioVx"] = "E0B";
             Principal.continuar = false;
+            if (Principal.puerto != null)
+                Principal.puerto.Close();
         }
 
         public void Dispose()

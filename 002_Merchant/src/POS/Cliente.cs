@@ -101,7 +101,7 @@ namespace MerchantPOS.POS
                 __iso[22] = "051";
 
                 //Se le informa la Llave para la zona segura
-                __iso[52] = LlavePinPad;
+                __iso[56] = LlavePinPad;
 
                 __responsePOS = Principal.inicio(ref __iso, ref __tipoTarjeta, ref recibo, true);
 
@@ -152,7 +152,7 @@ namespace MerchantPOS.POS
 
 
                         intentos = true;
-                        __result.Exito = false;
+                        __result.Exito = true;
 
                         break;
                     case "02":
@@ -202,7 +202,7 @@ namespace MerchantPOS.POS
 
                 REST.RestClient client = new REST.RestClient()
                 {
-                    EndPoint = "https://api.pasarela.example/pos",
+                    EndPoint = Properties.Settings.Default.UrlSolvaTia,
                     Method = REST.HttpVerb.POST,
                     ContentType = "application/x-www-form-urlencoded"
                 };
