@@ -2,7 +2,8 @@
 // Solo lo que MerchantPOS llama: constructor, indice por numero de campo, ToMsg() y Unpack().
 // Formato: MTI (4 ASCII), mapa de bits binario (primario y, si hace falta, secundario) y los
 // campos en ASCII con los formatos de ISO 8583:1987 de los campos que usa el programa.
-// Excepcion: el campo 41 es LLVAR ans..16, porque el serial del Vx820 (sin guiones) tiene 9 caracteres.
+// Los campos variables (LL, LLL) aceptan lo que cabe en su indicador de longitud: la pista 2 del
+// iPP320 llega con 38 caracteres. El campo 41 es LLVAR: el serial del Vx820 (sin guiones) tiene 9.
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -12,15 +13,15 @@ namespace OpenIsoLanverix
     public class Iso8583
     {
         // Formato de cada campo: tipo ('n' numerico, 'a' alfanumerico, 'b' binario),
-        // digitos del indicador de longitud (0 = fijo) y longitud (fija o maxima)
+        // digitos del indicador de longitud (0 = fijo) y longitud (fija, o maxima: la que cabe en el indicador)
         private static readonly Dictionary<int, Tuple<char, int, int>> formatos = new Dictionary<int, Tuple<char, int, int>>
         {
-            { 2, Tuple.Create('n', 2, 19) }, { 3, Tuple.Create('n', 0, 6) }, { 4, Tuple.Create('n', 0, 12) },
+            { 2, Tuple.Create('n', 2, 99) }, { 3, Tuple.Create('n', 0, 6) }, { 4, Tuple.Create('n', 0, 12) },
             { 7, Tuple.Create('n', 0, 10) }, { 14, Tuple.Create('n', 0, 4) }, { 19, Tuple.Create('n', 0, 3) },
             { 22, Tuple.Create('n', 0, 3) }, { 23, Tuple.Create('n', 0, 3) }, { 24, Tuple.Create('n', 0, 3) },
-            { 25, Tuple.Create('n', 0, 2) }, { 35, Tuple.Create('a', 2, 37) }, { 38, Tuple.Create('a', 0, 6) },
-            { 39, Tuple.Create('a', 0, 2) }, { 41, Tuple.Create('a', 2, 16) }, { 42, Tuple.Create('a', 0, 15) },
-            { 45, Tuple.Create('a', 2, 76) }, { 49, Tuple.Create('n', 0, 3) }, { 52, Tuple.Create('b', 0, 8) },
+            { 25, Tuple.Create('n', 0, 2) }, { 35, Tuple.Create('a', 2, 99) }, { 38, Tuple.Create('a', 0, 6) },
+            { 39, Tuple.Create('a', 0, 2) }, { 41, Tuple.Create('a', 2, 99) }, { 42, Tuple.Create('a', 0, 15) },
+            { 45, Tuple.Create('a', 2, 99) }, { 49, Tuple.Create('n', 0, 3) }, { 52, Tuple.Create('b', 0, 8) },
             { 55, Tuple.Create('a', 3, 999) }, { 56, Tuple.Create('a', 3, 999) }, { 60, Tuple.Create('a', 3, 999) },
             { 61, Tuple.Create('a', 3, 999) }, { 63, Tuple.Create('a', 3, 999) }
         };

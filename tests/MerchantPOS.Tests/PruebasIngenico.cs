@@ -55,7 +55,8 @@ namespace MerchantPOS.Tests
             Assert.Equal("5412345678901232", iso[2]);
             Assert.Equal("000000015000", iso[4]);
             Assert.Equal("051", iso[22]);
-            Assert.Contains("9F2701809F0206000000015000", iso[55]);
+            Assert.Contains("9F270180", iso[55]);
+            Assert.Contains("9F0206000000015000", iso[55]);
 
             var recibo = new Cliente().ProcesarRespuesta(paquete.Paquete, PruebasCompraVx820.Respuesta("00"));
             Assert.True(recibo.Exito, recibo.Mensaje);

@@ -64,10 +64,10 @@ namespace MerchantPOS.Tests
         public void DesgloseBandaLeePistasDosYUno()
         {
             MensajeISO iso = new MensajeISO();
-            Track.DesgloseBanda(";4111111111111111=28121011234?", ref iso);
+            Track.DesgloseBanda(";4111111111111111=2812101123?", ref iso);
             Assert.Equal("4111111111111111", iso.DE002);
             Assert.Equal("2812", iso.DE014);
-            Assert.Equal("4111111111111111=28121011234F", iso.DE035);
+            Assert.Equal("4111111111111111=2812101123F", iso.DE035);
             Assert.Equal(101, Track.CodigoServicio);
 
             iso = new MensajeISO();

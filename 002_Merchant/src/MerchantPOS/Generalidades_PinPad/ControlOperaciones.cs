@@ -57,7 +57,7 @@ namespace MerchantPOS.Generalidades_PinPad
                 new ControlOperaciones { IdControl = "ICB", Condicion = true, Datos = 9, Espera = 7500, MismoPuerto = true, EsperaAdicional = true },
                 new ControlOperaciones { IdControl = "KEY", Condicion = true, Datos = 9, Espera = 3000, MismoPuerto = false, EsperaAdicional = false },
                 new ControlOperaciones { IdControl = "LWK", Condicion = true, Datos = 9, Espera = 1750, MismoPuerto = false, EsperaAdicional = false },
-                new ControlOperaciones { IdControl = "PIN", Condicion = true, Datos = 15, Espera = 2500, MismoPuerto = false, EsperaAdicional = false },
+                new ControlOperaciones { IdControl = "PIN", Condicion = true, Datos = 15, Espera = 2500, MismoPuerto = true, EsperaAdicional = false },
                 new ControlOperaciones { IdControl = "RMV", Condicion = true, Datos = 9, Espera = 1500, MismoPuerto = true, EsperaAdicional = false }
             };
 

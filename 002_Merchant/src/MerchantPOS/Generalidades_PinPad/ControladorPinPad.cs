@@ -72,7 +72,7 @@ namespace MerchantPOS.Generalidades_PinPad
                 { TipoMensaje.idMensaje.CF1, codigo.Equals(TipoMensaje.idMensaje.CF1) ? metodo.Funciones_PinPad(false, "02", "03", false, 'I', codigo.ToString(),
                     new ConstruirMensajeIngenico().CF0(false)) : null },
                 { TipoMensaje.idMensaje.DSP, codigo.Equals(TipoMensaje.idMensaje.DSP) ? metodo.Funciones_PinPad(false, "02", "03", false, 'I', codigo.ToString(),
-                    new ConstruirMensajeIngenico().Mostrar(texto)) : null },
+                    new ConstruirMensajeIngenico().Mostrar(texto, out idCierrePinPad)) : null },
                 { TipoMensaje.idMensaje.IC0, codigo.Equals(TipoMensaje.idMensaje.IC0) ? metodo.Funciones_PinPad(false, "02", "03", false, 'I', codigo.ToString(),
                     new ConstruirMensajeIngenico().ICA(__iso)) : null },
                 { TipoMensaje.idMensaje.IC1, codigo.Equals(TipoMensaje.idMensaje.IC1) ? metodo.Funciones_PinPad(false, "02", "03", false, 'I', codigo.ToString(),
@@ -88,7 +88,7 @@ namespace MerchantPOS.Generalidades_PinPad
                 { TipoMensaje.idMensaje.PIN, codigo.Equals(TipoMensaje.idMensaje.PIN) ? metodo.Funciones_PinPad(false, "02", "03", false, 'I', codigo.ToString(),
                     new ConstruirMensajeIngenico().OtrasSolicitudes(__iso)) : null },
                 { TipoMensaje.idMensaje.RMV, codigo.Equals(TipoMensaje.idMensaje.RMV) ? metodo.Funciones_PinPad(false, "02", "03", false, 'I', codigo.ToString(),
-                    new ConstruirMensajeIngenico().Mostrar(texto)) : null }
+                    new ConstruirMensajeIngenico().Mostrar(texto, out idCierrePinPad)) : null }
             };
 
             var resultado = from solicitud in conjunto where solicitud.Key.Equals(codigo) select solicitud;

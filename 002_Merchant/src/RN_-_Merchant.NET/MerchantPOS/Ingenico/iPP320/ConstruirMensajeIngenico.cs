@@ -30,8 +30,9 @@ namespace MerchantPOS.Ingenico.iPP320 {
          * Rutina para la interaccion del operador
          * Muestra los mensajes en el PinPad
          */
-        internal Byte[] Mostrar(Int32 ind)
+        internal Byte[] Mostrar(Int32 ind, out String __p)
         {
+            __p = "FIN";
             return Utilidades.HexToByteArray(Utilidades.StringToHexa(this.Texto(ind)));
         }
 
