@@ -1,4 +1,6 @@
 using System.Linq;
+using System.Net;
+using System.ServiceModel;
 using MerchantPOS.POS;
 using MerchantPOS.Properties;
 using Xunit;
@@ -16,6 +18,27 @@ namespace MerchantPOS.Tests
             Assert.True(respuesta.Exito, respuesta.Mensaje);
             Assert.Equal("OK", respuesta.Mensaje);
             Assert.Equal(new[] { "11", "Z1" }, pinpad.Comandos);
+        }
+
+        [Fact]
+        public void ServicioRespondeTestConexionPorSoap()
+        {
+            ServiceHost servicio = new ServiceHost(typeof(Cliente));
+            servicio.Open();
+            try
+            {
+                WebClient cliente = new WebClient();
+                cliente.Headers["Content-Type"] = "text/xml; charset=utf-8";
+                cliente.Headers["SOAPAction"] = "\"http://tempuri.org/ICliente/TestConexion\"";
+                string respuesta = cliente.UploadString(servicio.Description.Endpoints[0].Address.Uri,
+                    "<s:Envelope xmlns:s=\"http://schemas.xmlsoap.org/soap/envelope/\"><s:Body><TestConexion xmlns=\"http://tempuri.org/\"/></s:Body></s:Envelope>");
+                Assert.Contains("<d4p1:Exito>true</d4p1:Exito>", respuesta);
+                Assert.Contains("<d4p1:Mensaje>OK</d4p1:Mensaje>", respuesta);
+            }
+            finally
+            {
+                servicio.Close();
+            }
         }
 
         [Fact]

@@ -26,5 +26,8 @@ namespace MerchantPOS.POS
 
         [OperationContract]
         RespuestaSolvaTia TestConexion();
+
+        [OperationContract]
+        RespuestaSolvaTia LimpiarPinPad();
     }
 }
