@@ -1,6 +1,6 @@
 // Stand-in (stubs/) de la pasarela SolvaTia a la que CompraSolvaTia envia la compra (setting UrlSolvaTia).
 // HTTP simple en 127.0.0.1: recibe el formulario, desempaca el DataBlock (ISO 8583) y responde un
-// SolvaTiaResponse en JSON calculado de lo recibido, el mismo que un cliente entrega a ProcesarRespuesta.
+// SolvaTiaResponse en JSON calculado de lo recibido, el que CompraSolvaTia entrega a ProcesarRespuesta.
 // Regla: aprueba ("00") hasta 10000.00 inclusive; por encima declina ("51", fondos insuficientes).
 // Uso: mono PasarelaSolvaTia.exe [puerto]
 using System;
@@ -19,7 +19,6 @@ namespace PasarelaSolvaTia
     {
         public readonly List<Dictionary<string, string>> Solicitudes = new List<Dictionary<string, string>>();
         public readonly List<Iso8583> Bloques = new List<Iso8583>();
-        public readonly List<string> Respuestas = new List<string>();
         public string Url { get; private set; }
 
         private readonly HttpListener servidor = new HttpListener();
@@ -96,7 +95,6 @@ namespace PasarelaSolvaTia
                 });
                 Solicitudes.Add(campos);
                 Bloques.Add(bloque);
-                Respuestas.Add(json);
                 return json;
             }
         }

@@ -134,21 +134,24 @@ namespace MerchantPOS.Tests
         }
 
         [Fact]
-        public void CompraSolvaTiaEnviaElBloqueALaPasarela()
+        public void CompraSolvaTiaEntregaLaRespuestaDeLaPasarelaYCierraEnElPinPad()
         {
             using (Pasarela pasarela = new Pasarela(18734))
             {
                 Settings.Default["UrlSolvaTia"] = pasarela.Url;
                 pinpad.Tarjeta = new Tarjeta { Aid = "A0000000031010", Pan = "4111111111111111" };
-                var respuesta = new Cliente().CompraSolvaTia("PUBLICA", "PRIVADA", "12345678", 150.00m, Llave, Objetos.TipoCuenta.Credito);
-                Assert.True(respuesta.Exito, respuesta.Mensaje);
+                var aprobada = new Cliente().CompraSolvaTia("PUBLICA", "PRIVADA", "12345678", 150.00m, Llave, Objetos.TipoCuenta.Credito);
+                Assert.True(aprobada.Exito, aprobada.Mensaje);
+                Assert.Equal("00", aprobada.Paquete.responsecode);
                 Assert.Equal(Llave, pinpad.LlaveTrabajo);
-                Assert.Equal("4111111111111111", pasarela.Solicitudes.Single()["CardNumber"]);
-                Assert.StartsWith("4111111111111111D", pasarela.Bloques.Single()[35]);
+                Assert.Equal("4111111111111111", pasarela.Solicitudes[0]["CardNumber"]);
+                Assert.StartsWith("4111111111111111D", pasarela.Bloques[0][35]);
 
-                var recibo = new Cliente().ProcesarRespuesta(pasarela.Solicitudes[0]["DataBlock"], pasarela.Respuestas[0]);
-                Assert.True(recibo.Exito, recibo.Mensaje);
-                Assert.Equal("APROBADA", pinpad.Cierres.Single());
+                // la siguiente compra lee la tarjeta de nuevo y la pasarela la declina
+                var declinada = new Cliente().CompraSolvaTia("PUBLICA", "PRIVADA", "12345678", 20000.00m, Llave, Objetos.TipoCuenta.Credito);
+                Assert.Equal("51", declinada.Paquete.responsecode);
+                Assert.Equal("000002000000", pasarela.Bloques[1][4]);
+                Assert.Equal(new[] { "APROBADA", "DECLINADA" }, pinpad.Cierres);
             }
         }
     }

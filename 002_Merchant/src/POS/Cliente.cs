@@ -232,6 +232,9 @@ namespace MerchantPOS.POS
                 client.ContentType = "application/x-www-form-urlencoded";
 
                 string __responseApi = client.MakeRequest("");
+
+                //Se entrega la respuesta de la pasarela al PinPad para cerrar la transaccion
+                __result = ProcesarRespuesta(BitConverter.ToString(__iso.ToMsg()).Replace("-", ""), __responseApi);
             }
 
             return __result;
