@@ -29,6 +29,7 @@ namespace PinPadSimulado
         public string Modelo = "Vx820";             // Vx820 o iPP320
         public string Serial = "123-456-789";       // Vx820: NNN-NNN-NNN; iPP320: 8 digitos
         public Tarjeta Tarjeta = new Tarjeta();
+        public int Rechazos;                        // Vx820: cuantas lecturas (E0B) o cargas de AID (E07) responde con estado 05
 
         // Lo recibido
         public string LlaveTrabajo;
@@ -38,6 +39,7 @@ namespace PinPadSimulado
         public readonly List<string> Aids = new List<string>();
         public readonly List<string> Textos = new List<string>();
         public readonly List<string> Cierres = new List<string>();          // "APROBADA" / "DECLINADA"
+        public string DatosEmisor;                                          // Vx820: etiquetas 91/71/72 del ultimo E03
 
         public string Puerto { get; private set; }
 
@@ -142,6 +144,11 @@ namespace PinPadSimulado
         #region Vx820
         private byte[] Verifone(string codigo, string datos)
         {
+            if ((codigo == "E0B" || codigo == "E07") && Rechazos > 0)
+            {
+                Rechazos--;
+                return Trama(0x02, codigo.Replace('0', '1') + "05", 0x03);
+            }
             switch (codigo)
             {
                 case "06":
@@ -175,6 +182,7 @@ namespace PinPadSimulado
                     LlaveTrabajo = datos.Substring(1, 32);
                     return Trama(0x02, "E1200" + ChipVerifone(true), 0x03);
                 case "E03":
+                    DatosEmisor = datos.Substring(3);
                     string tlv = Cierre(datos.Substring(0, 2), datos[2] == '0');
                     return Trama(0x02, "E1300" + (tlv.Length).ToString("000") + tlv, 0x03);
                 case "Z62":

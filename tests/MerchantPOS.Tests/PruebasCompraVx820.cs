@@ -94,8 +94,10 @@ namespace MerchantPOS.Tests
         public void BandaDebitoPidePinYCierraConTexto()
         {
             pinpad.Tarjeta = new Tarjeta { Pan = "6012345678901234", CodigoServicio = "120", Pin = "4321" };
+            pinpad.Rechazos = 1;    // la primera lectura falla y se reintenta
             var paquete = new Cliente().GenerarPaqueteCompra("12345678", 150.00m, Llave, Objetos.TipoCuenta.Ahorro, false, "TERM0001");
             Assert.True(paquete.Exito, paquete.Mensaje);
+            Assert.Equal(2, pinpad.Comandos.Count(c => c == "E0B"));
             Assert.Contains("Z62", pinpad.Comandos);
             Iso8583 iso = Desempacar(paquete.Paquete);
             Assert.Equal("004010", iso[3]);
@@ -140,6 +142,7 @@ namespace MerchantPOS.Tests
             {
                 Settings.Default["UrlSolvaTia"] = pasarela.Url;
                 pinpad.Tarjeta = new Tarjeta { Aid = "A0000000031010", Pan = "4111111111111111" };
+                pinpad.Rechazos = 1;
                 var aprobada = new Cliente().CompraSolvaTia("PUBLICA", "PRIVADA", "12345678", 150.00m, Llave, Objetos.TipoCuenta.Credito);
                 Assert.True(aprobada.Exito, aprobada.Mensaje);
                 Assert.Equal("00", aprobada.Paquete.responsecode);
@@ -152,7 +155,14 @@ namespace MerchantPOS.Tests
                 Assert.Equal("51", declinada.Paquete.responsecode);
                 Assert.Equal("000002000000", pasarela.Bloques[1][4]);
                 Assert.Equal(new[] { "APROBADA", "DECLINADA" }, pinpad.Cierres);
+                Assert.Equal("009101000071010000720100", pinpad.DatosEmisor);
             }
+
+            // con la pasarela caida el PinPad cierra sin respuesta del host
+            var sinHost = new Cliente().CompraSolvaTia("PUBLICA", "PRIVADA", "12345678", 15.00m, Llave, Objetos.TipoCuenta.Credito);
+            Assert.Equal("96", sinHost.Paquete.responsecode);
+            Assert.Equal("SIN RESP. DEL HOST", sinHost.Paquete.message);
+            Assert.Equal("DECLINADA", pinpad.Cierres.Last());
         }
     }
 }

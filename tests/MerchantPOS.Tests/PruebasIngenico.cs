@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Linq;
 using MerchantPOS.POS;
 using MerchantPOS.Properties;
@@ -48,8 +50,16 @@ namespace MerchantPOS.Tests
         public void ChipGeneraPaqueteYCierraConRetireTarjeta()
         {
             pinpad.Tarjeta = new Tarjeta { Aid = "A0000000041010", Pan = "5412345678901232" };
+            TextWriter consola = Console.Out;
+            StringWriter trazas = new StringWriter();
+            Settings.Default["ActivarTrazas"] = true;
+            Console.SetOut(trazas);
             var paquete = new Cliente().GenerarPaqueteCompra("12345678", 150.00m, Llave, Objetos.TipoCuenta.Credito, false, "TERM0001");
+            Console.SetOut(consola);
+            Settings.Default["ActivarTrazas"] = false;
             Assert.True(paquete.Exito, paquete.Mensaje);
+            Assert.Contains("ICB RSP =>", trazas.ToString());
+            Assert.DoesNotContain("5412345678901232", trazas.ToString());
             Assert.Equal(new[] { "ICA", "ICB" }, pinpad.Comandos);
             Iso8583 iso = PruebasCompraVx820.Desempacar(paquete.Paquete);
             Assert.Equal("5412345678901232", iso[2]);

@@ -17,6 +17,7 @@ namespace MerchantPOS.Tests
             Assert.Equal("Operación No Exítosa, Sin respuesta", new StatusOperacion().statusOperacion(""));
             Assert.Equal("Operación Invalida", new StatusOperacion().statusOperacion("ZZ"));
             Assert.Equal("Pulso el boton ENTER", new TeclaPresionada().teclaPresionada("15"));
+            Assert.Null(new TeclaPresionada().teclaPresionada("99"));
             Assert.True(new BinesExcepcion().binesExcepcion("540138"));
             Assert.False(new BinesExcepcion().binesExcepcion("411111"));
             Assert.False(new TipoOperacion().tipoOperacion("Z3"));

@@ -85,6 +85,7 @@ namespace MerchantPOS.Tests
         public void CargarLLaveTrabajoConLlavesPublicas()
         {
             Settings.Default["Solicitud_CargaPk"] = true;
+            pinpad.Rechazos = 3;    // el primer AID se carga al cuarto intento
             var respuesta = new Cliente().CargarLLaveTrabajo("0123456789ABCDEFFEDCBA9876543210");
             Assert.True(respuesta.Exito, respuesta.Mensaje);
             Assert.Equal(new[] { "A00000000405", "A00000000406", "A00000000307", "A00000000308", "A00000000309", "A0000000250E" }, pinpad.LlavesPublicas);

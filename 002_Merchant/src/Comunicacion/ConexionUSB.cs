@@ -153,7 +153,7 @@ namespace MerchantPOS.Comunicacion
         {
             if (!SolicitudExpirada(2500, 1))
             {
-                ValidacionEntrada(__validarAckPinpad ? puertoCom.ReadByte().ToString().PadLeft(2, '0') : "15", operacionSolicitada, false);
+                ValidacionEntrada(__validarAckPinpad ? puertoCom.ReadByte().ToString("X2") : "15", operacionSolicitada, false);
             }
         }
         #endregion
@@ -211,7 +211,7 @@ namespace MerchantPOS.Comunicacion
 
                             if (Properties.Settings.Default.ActivarTrazas)
                             {
-                                Console.WriteLine(operacionSolicitada + " RSP => " + BitConverter.ToString(interaccionPP.dataPinPadRcv).Replace("-", ""));
+                                Console.WriteLine(operacionSolicitada + " RSP => " + interaccionPP.dataPinPadRcv.Length + " bytes");
                             }
 
                             if (interaccionPP.dataPinPadRcv.Length == 1 && operacionSolicitada.Equals("Z62"))
@@ -304,7 +304,7 @@ namespace MerchantPOS.Comunicacion
 
                     if (Properties.Settings.Default.ActivarTrazas)
                     {
-                        Console.WriteLine(operacionSolicitada + " REQ => " + BitConverter.ToString(interaccionPP.dataPinPadSnd).Replace("-", ""));
+                        Console.WriteLine(operacionSolicitada + " REQ => " + interaccionPP.dataPinPadSnd.Length + " bytes");
                     }
 
                     interaccionPP.codigoRespuesta = Escribir(interaccionPP.dataPinPadSnd);

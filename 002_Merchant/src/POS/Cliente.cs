@@ -45,9 +45,9 @@ namespace MerchantPOS.POS
 
                 if(__responsePOS != "00")
                 {
-                    __result.CodigoRespuesta = int.Parse(__responsePOS);
+                    __result.CodigoRespuesta = int.TryParse(__responsePOS, out int __codigo) ? __codigo : 99;
                     __result.Exito = false;
-                    __result.Mensaje = "Error del dispositivo al cargar la llave";
+                    __result.Mensaje = "Error del dispositivo al cargar la llave. Respuesta => " + __responsePOS;
                 }
                 else
                 {
@@ -174,6 +174,7 @@ namespace MerchantPOS.POS
                             _reintentos++;
 
                             System.Threading.Thread.Sleep(5000);
+                            continue;
                         }
                         else
                         {
@@ -300,7 +301,7 @@ namespace MerchantPOS.POS
                 }
                 else
                 {
-                    if(__tipoTarjeta != "DEB")
+                    if(__tipoTarjeta != "DEB" && __responsePOS == "00")
                     {
                         __result.CodigoRespuesta = 4;
                         __result.Exito = false;
@@ -434,6 +435,7 @@ namespace MerchantPOS.POS
                             _reintentos++;
 
                             System.Threading.Thread.Sleep(5000); 
+                            continue;
                         }
                         else
                         {
@@ -820,23 +822,23 @@ namespace MerchantPOS.POS
                 request.ContentLength = 0;
                 request.ContentType = ContentType;
 
-                if (!string.IsNullOrEmpty(PostData))
-                {
-                    if (Method == HttpVerb.POST || Method == HttpVerb.DELETE)
-                    {
-                        var encoding = new UTF8Encoding();
-                        var bytes = encoding.GetBytes(PostData);
-                        request.ContentLength = bytes.Length;
-
-                        using (var writeStream = request.GetRequestStream())
-                        {
-                            writeStream.Write(bytes, 0, bytes.Length);
-                        }
-                    }
-                }
-
                 try
                 {
+                    if (!string.IsNullOrEmpty(PostData))
+                    {
+                        if (Method == HttpVerb.POST || Method == HttpVerb.DELETE)
+                        {
+                            var encoding = new UTF8Encoding();
+                            var bytes = encoding.GetBytes(PostData);
+                            request.ContentLength = bytes.Length;
+
+                            using (var writeStream = request.GetRequestStream())
+                            {
+                                writeStream.Write(bytes, 0, bytes.Length);
+                            }
+                        }
+                    }
+
                     using (var response = (HttpWebResponse)request.GetResponse())
                     {
                         var responseValue = string.Empty;
@@ -859,7 +861,7 @@ namespace MerchantPOS.POS
                 }
                 catch (System.Net.WebException)
                 {
-                    return "404";
+                    return String.Empty;
                 }
             }
         }

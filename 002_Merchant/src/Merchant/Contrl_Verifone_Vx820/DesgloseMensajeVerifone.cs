@@ -17,7 +17,7 @@ namespace MerchantPOS.Verifone.Vx820
             this.pinData = new PinBlockData();
             this.posicion = 0;
             this.codigoOperacion = __elementos == 0 ? "00" : __traza.Substring(0, __elementos);
-            this.trazaCompra = __traza.Remove(0, this.codigoOperacion.Length);
+            this.trazaCompra = __traza.Remove(0, __elementos);
             this.codigoOperacion = this.codigoOperacion.Replace(".", "00");
             if (__compras && this.codigoOperacion.Equals("00"))
             {
@@ -156,7 +156,7 @@ namespace MerchantPOS.Verifone.Vx820
         internal string ParametrosPinPad(string __traza, out string __p)
         {
             Principal.SerialTerminal = __traza.Substring(0, 11).Replace("-", "");
-            int posicion_ = Principal.SerialTerminal.Length + 2;
+            int posicion_ = 11;
 
             string __versionSO = __traza.Substring(posicion_, 8);
             posicion_ = posicion_ + __versionSO.Length;

@@ -142,6 +142,7 @@ namespace MerchantPOS.Generalidades_PinPad
                                 if (__interrumpido)
                                     break;
                             }
+                            __totalIntentos = 0;
                             break;
                         }
                         else
@@ -154,7 +155,7 @@ namespace MerchantPOS.Generalidades_PinPad
                             }
                         }
                     }
-                    if (__totalIntentos == 3)
+                    if (__totalIntentos == 3 || __interrumpido)
                     {
                         __interrumpido = true;
                         break;

@@ -93,6 +93,7 @@ namespace MerchantPOS.Verifone.Vx820
             char action;
             string datosEMV = string.Empty;
             TAGS idTag = TAGS.T4F;
+            TagEMV.T91 = TagEMV.T71 = TagEMV.T72 = null;
             switch (__trazaVpos.DE039)
             {
                 case "00":

@@ -96,7 +96,7 @@ namespace MerchantPOS.Ingenico.iPP320 {
                         _cripDums = "";
             if (__noSolicitoPIN) {
                 if (this.codigoRespuesta == "00") {
-                    if (Settings.Default.ActivarTrazas) System.Console.WriteLine("TRAZA => " + this.traza);
+                    if (Settings.Default.ActivarTrazas) System.Console.WriteLine("TRAZA => " + this.traza.Length + " caracteres");
                     _cripAut = this.traza.Substring(this.posicion, 2);
                     this.posicion = this.posicion + 2;
                     _cripDums = this.traza.Substring(this.posicion, 16);
@@ -183,10 +183,10 @@ namespace MerchantPOS.Ingenico.iPP320 {
          */
         internal string Cierre_Chip(MensajeISO __ingresoVPOS, TagEMV datosEmv, ref string __codigoAdicional)
         {
-            string _cripAut = this.traza.Substring(this.posicion, 2); this.posicion += 2;
-            string _cripDums = this.traza.Substring(this.posicion, 16); this.posicion += 16;
             if (this.codigoRespuesta.Equals("00"))
             {
+                string _cripAut = this.traza.Substring(this.posicion, 2); this.posicion += 2;
+                string _cripDums = this.traza.Substring(this.posicion, 16); this.posicion += 16;
                 this.posicion = 84;
                 TagEMV.DesgloseChip(1, this.traza.Substring(this.posicion, this.longitud - this.posicion), ref this.tags, 'I');
                 __codigoAdicional = "RMV";
