@@ -8,11 +8,11 @@ dotnet build MerchantPOS.sln -nologo -v q
 PUERTO=/tmp/merchantpos-pinpad
 MODELO=Vx820
 [[ " $* " == *" --modelo iPP320 "* ]] && MODELO=iPP320
-CONFIG=002_Merchant/bin/Debug/net48/MerchantPOS.exe.config
+CONFIG=MerchantPOS/bin/Debug/net48/MerchantPOS.exe.config
 for AJUSTE in "PuertoUnix=$PUERTO" "ModeloPinPad=$MODELO" "UrlSolvaTia=http://127.0.0.1:8734/pos"; do
     sed -i "/name=\"${AJUSTE%%=*}\"/,/<\/setting>/ s#<value>.*</value>#<value>${AJUSTE#*=}</value>#" $CONFIG
 done
 trap 'kill 0' EXIT
 mono stubs/PinPad/bin/Debug/net48/PinPadSimulado.exe --enlace $PUERTO "$@" &
 mono stubs/SolvaTia/bin/Debug/net48/PasarelaSolvaTia.exe 8734 &
-LD_PRELOAD="$PWD/stubs/PinPad/libioctl_pty.so" mono 002_Merchant/bin/Debug/net48/MerchantPOS.exe
+LD_PRELOAD="$PWD/stubs/PinPad/libioctl_pty.so" mono MerchantPOS/bin/Debug/net48/MerchantPOS.exe
