@@ -85,19 +85,19 @@ namespace MerchantPOS
                         tag = (TAGS)Enum.Parse(typeof(TAGS), "T" + __dataChip.Substring(__posicion, numbitsLeer).PadLeft(numbitsLeer, '0'));
 
                         __posicion = __posicion + numbitsLeer;
-                        int lenghth = Convert.ToInt32(__dataChip.Substring(__posicion, 2), 16) * 2;
+                        int longitud = Convert.ToInt32(__dataChip.Substring(__posicion, 2), 16) * 2;
                         __posicion = __posicion + 2;
 
                         foreach (var item in lista)
                         {
                             if (item.Key.Equals(tag.ToString()))
                             {
-                                item.Value.Valor = __dataChip.Substring(__posicion, lenghth);
+                                item.Value.Valor = __dataChip.Substring(__posicion, longitud);
                                 typeof(TagEMV).GetProperty(item.Key.ToString()).SetValue(null, item.Value.Valor.ToString(), null);
                                 break;
                             }
                         }
-                        __posicion = __posicion + lenghth;
+                        __posicion = __posicion + longitud;
                     }
                     respuestaEmv = "00";
                     posicionEmv = __posicion;
@@ -109,16 +109,16 @@ namespace MerchantPOS
             }
             return respuestaEmv;
         }
-        public static int BitsToRead(ref int __p, ref string __dChip, char __equipo)
+        public static int BitsToRead(ref int __posicion, ref string __dataChip, char __equipo)
         {
             int totalBit = 0;
             //Ingenico vs Castmobil recibe data diferente del Chip
-            if (__equipo == 'V' && (__dChip.Substring(__p, 2) == "00"))
-                __p = __p + 2;
+            if (__equipo == 'V' && (__dataChip.Substring(__posicion, 2) == "00"))
+                __posicion = __posicion + 2;
 
             //analisis de los 5 primeors bits en el tag
             for (int p = 0; p < 5; p++)
-                if (Modo_Captura.ValidarEmv.IsBitSet(Utilidades.HexToByteArray(__dChip.Substring(__p, 2)).First(), p))
+                if (Modo_Captura.ValidarEmv.IsBitSet(Utilidades.HexToByteArray(__dataChip.Substring(__posicion, 2)).First(), p))
                     totalBit++;
             if (totalBit != 5)
                 return 2;

@@ -268,12 +268,12 @@ namespace MerchantPOS.Comunicacion
 
         #endregion
 
-        internal String ConexionPinPad(ref String p1, ref Trazas.MensajeISO __trazaEntrada_VPOS, ref SerialPort puerto, ref OpenIsoLanverix.Iso8583 __trazaSalida_VPOS)
+        internal String ConexionPinPad(ref String __operacion, ref Trazas.MensajeISO __trazaEntrada_VPOS, ref SerialPort puerto, ref OpenIsoLanverix.Iso8583 __trazaSalida_VPOS)
         {
 
             String __datRespuesta = String.Empty;
             interaccionPP = new InteraccionPinPad();
-            operacionSolicitada = p1;
+            operacionSolicitada = __operacion;
             puertoCom = puerto;
             solicitudVpos = new ControladorPinPad(operacionSolicitada);
 
@@ -286,7 +286,7 @@ namespace MerchantPOS.Comunicacion
 
                 if (solicitudVpos.idCierrePinPad != "")
                 {
-                    p1 = solicitudVpos.idCierrePinPad;
+                    __operacion = solicitudVpos.idCierrePinPad;
                 }
 
                 interaccionPP.codigoRespuesta = Conexion(operacionSolicitada);
@@ -335,7 +335,7 @@ namespace MerchantPOS.Comunicacion
 
                             if (__datRespuesta != "")
                             {
-                                p1 = __datRespuesta;
+                                __operacion = __datRespuesta;
                             }
 
                             interaccionPP.dataPinPadRcv = new byte[0];

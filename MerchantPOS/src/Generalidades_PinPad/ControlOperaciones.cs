@@ -27,7 +27,7 @@ namespace MerchantPOS.Generalidades_PinPad
         }
 
 
-        internal void tipoOperacion(String Parm01) {
+        internal void tipoOperacion(String operacion) {
 
             var conjunto = new List<ControlOperaciones>
             {
@@ -62,7 +62,7 @@ namespace MerchantPOS.Generalidades_PinPad
             };
 
 
-            ControlOperaciones control = conjunto.Find(c => c.IdControl.Equals(Parm01));
+            ControlOperaciones control = conjunto.Find(c => c.IdControl.Equals(operacion));
             if (control == null)
             {
                 Seguir = false;

@@ -237,7 +237,7 @@ namespace MerchantPOS.Generalidades_PinPad
             construir = new Mensaje_PinPad();
         }
 
-        internal byte[] Funciones_PinPad(bool cabecera, string inicioMensaje, string finMensaje, bool sinDatos, char terminal, string __codigo, byte[] __metodo)
+        internal byte[] Funciones_PinPad(bool cabecera, string inicioMensaje, string finMensaje, bool sinDatos, char terminal, string __codigo, byte[] __datos)
         {
             construir.Cabecera = cabecera;
             construir.InicioMensaje = inicioMensaje;
@@ -245,7 +245,7 @@ namespace MerchantPOS.Generalidades_PinPad
             construir.SinDatos = sinDatos;
             construir.Terminal = terminal;
             construir.Tipo = Utilidades.HexToByteArray(Utilidades.StringToHexa(__codigo));
-            construir.Data = __metodo;
+            construir.Data = __datos;
             return construir.Mensaje_de_Solicitud();
         }
     }

@@ -38,10 +38,10 @@ namespace MerchantPOS.POS
                 //Se le informa la Llave para la zona segura
                 __iso[56] = LlavePinPad;
 
-                string __ActivarEspera = String.Empty;
+                string __operacion = String.Empty;
                 DetalleRecibo recibo = new DetalleRecibo();
                 
-                string __responsePOS = Principal.inicio(ref __iso, ref __ActivarEspera, ref recibo, false);
+                string __responsePOS = Principal.inicio(ref __iso, ref __operacion, ref recibo, false);
 
                 if(__responsePOS != "00")
                 {
@@ -517,7 +517,7 @@ namespace MerchantPOS.POS
 
                 DetalleRecibo recibo = new DetalleRecibo();
 
-                string __ActivarEspera = "E03";
+                string __operacion = "E03";
 
                 __iso[39] = __SolvaTiaResponse.responsecode;
 
@@ -527,7 +527,7 @@ namespace MerchantPOS.POS
                     __iso[55] = __SolvaTiaResponse.authid;
                 }
 
-                string __responsePOS = Principal.inicio(ref __iso, ref __ActivarEspera, ref recibo, true);
+                string __responsePOS = Principal.inicio(ref __iso, ref __operacion, ref recibo, true);
 
                 if (!__responsePOS.Equals("00"))
                 {

@@ -14,46 +14,46 @@ namespace MerchantPOS.Ingenico.iPP320 {
 
         // propiedades Privadas
         // internas de la clase
-        private String mensaje1;
-        private String mensaje2, mensaje3, mensaje4;
+        private String mensajeInserteTarjeta;
+        private String mensajeCompletada, mensajeRetireTarjeta, mensajeTerminalListo;
         // usadas solamente en la similitud de los mensajes enviados a la interfaces
         private String RFU;
 
         internal ConstruirMensajeIngenico() {
-            mensaje1 = Utilidades.StringToHexa("Inserte tarjeta Monto:          ");
-            mensaje2 = "  TRANSACCION       COMPLETADA";
-            mensaje3 = " Retire Tarjeta";
-            mensaje4 = " Terminal Listo               ";
+            mensajeInserteTarjeta = Utilidades.StringToHexa("Inserte tarjeta Monto:          ");
+            mensajeCompletada = "  TRANSACCION       COMPLETADA";
+            mensajeRetireTarjeta = " Retire Tarjeta";
+            mensajeTerminalListo = " Terminal Listo               ";
         }
 
         /*
          * Rutina para la interaccion del operador
          * Muestra los mensajes en el PinPad
          */
-        internal Byte[] Mostrar(Int32 ind, out String __p)
+        internal Byte[] Mostrar(Int32 __texto, out String __siguienteOperacion)
         {
-            __p = "FIN";
-            return Utilidades.HexToByteArray(Utilidades.StringToHexa(this.Texto(ind)));
+            __siguienteOperacion = "FIN";
+            return Utilidades.HexToByteArray(Utilidades.StringToHexa(this.Texto(__texto)));
         }
 
         /*
          *  Consigue el mensaje a mostrar en el PinPad
          */
-        private String Texto(Int32 __p)
+        private String Texto(Int32 __texto)
         {
-            if (__p == 1)
-                return this.mensaje2;
-            else if (__p == 2)
-                return this.mensaje3;
+            if (__texto == 1)
+                return this.mensajeCompletada;
+            else if (__texto == 2)
+                return this.mensajeRetireTarjeta;
 
-            return this.mensaje4;
+            return this.mensajeTerminalListo;
         }
 
         /*
          * Constructor del Mensaje que Config. el PinPad (CF0)
          */
-        internal Byte[] CF0(Boolean __p) {
-            if (__p) {
+        internal Byte[] CF0(Boolean __configurar) {
+            if (__configurar) {
                 // Estructura de datos del Mensaje de Configuración del PinPad
                 string _initialData = "0937";
                 string _amountLabel = Utilidades.StringToHexa("Bs ");
@@ -95,7 +95,7 @@ namespace MerchantPOS.Ingenico.iPP320 {
             string _suffix2 = "01";  //Las opciones son 0x00 Fallback reglas , 0x01 Fallback TC , 0x02 Cancelar
             string _suffix3 = "16";
 
-            return Utilidades.HexToByteArray(mensaje1 + FechaHoraTxn + __mensaje.DE004 + _Amount + _forceOnline + OperacionesDeValidacion + RFU + TLV + _suffix1 + _suffix2 + _suffix3 + __mensaje.DE056);
+            return Utilidades.HexToByteArray(mensajeInserteTarjeta + FechaHoraTxn + __mensaje.DE004 + _Amount + _forceOnline + OperacionesDeValidacion + RFU + TLV + _suffix1 + _suffix2 + _suffix3 + __mensaje.DE056);
         }
 
         /*

@@ -46,8 +46,8 @@ namespace MerchantPOS.Ingenico.iPP320 {
          * Des-estructura el Mensaje recibido de configuración del Pinpad
          * [i] Respuesta del Mensaje enviado   [o]Codigo de Respuesta
          */
-        internal String configuracionPinPad(ref MensajeISO __datosVpos, ref String __p) {
-            __p = __p.Replace("CF0", "LWK");
+        internal String configuracionPinPad(ref MensajeISO __datosVpos, ref String __codigoAdicional) {
+            __codigoAdicional = __codigoAdicional.Replace("CF0", "LWK");
             if (this.codigoRespuesta.Equals("00")) {
                 Principal.SerialTerminal = this.traza.Substring(this.posicion + 4, 8);
                 this.posicion = this.posicion + 12;

@@ -13,11 +13,11 @@ namespace MerchantPOS.Verifone.Vx820
             minPIN = Utilidades.StringToHexa("04");
             maxPIN = Utilidades.StringToHexa("06");
             nullFlag = Utilidades.StringToHexa("N");
-            mensaje1 = Utilidades.StringToHexa("COMPRA MAESTRO");
-            mensaje3 = Utilidades.StringToHexa("  TRANSACCION  ");
-            mensaje4 = Utilidades.StringToHexa("     COMPLETADA");
-            mensaje5 = Utilidades.StringToHexa(" PK ACTUALIZADA");
-            mensaje6 = Utilidades.StringToHexa(" /CARGADA      ");
+            mensajeCompra = Utilidades.StringToHexa("COMPRA MAESTRO");
+            mensajeTransaccion = Utilidades.StringToHexa("  TRANSACCION  ");
+            mensajeCompletada = Utilidades.StringToHexa("     COMPLETADA");
+            mensajePkActualizada = Utilidades.StringToHexa(" PK ACTUALIZADA");
+            mensajePkCargada = Utilidades.StringToHexa(" /CARGADA      ");
             MensajeInicial = Utilidades.StringToHexa("** SolvaTia **");
             MensajeProcesado = Utilidades.StringToHexa("PROCESANDO");
             Flag3DES = Utilidades.StringToHexa("1");
@@ -34,9 +34,9 @@ namespace MerchantPOS.Verifone.Vx820
         internal string maxPIN { get; set; }
         internal string nullFlag { get; set; }
         internal string LlaveTrabajo { get; set; }
-        internal string mensaje1 { get; set; }
-        internal string mensaje3 { get; set; }
-        internal string mensaje4 { get; set; }
+        internal string mensajeCompra { get; set; }
+        internal string mensajeTransaccion { get; set; }
+        internal string mensajeCompletada { get; set; }
 
         internal string MensajeInicial { get; set; }
         internal string MensajeProcesado { get; set; }
@@ -50,10 +50,10 @@ namespace MerchantPOS.Verifone.Vx820
         internal string TipoTransaccionEMV { get; set; }
         #endregion
         internal string IndiceMasterKey { get; private set; }
-        internal string mensaje5 { get; set; }
-        internal string mensaje6 { get; set; }
+        internal string mensajePkActualizada { get; set; }
+        internal string mensajePkCargada { get; set; }
 
-        internal string mensaje2
+        internal string mensajeMonto
         {
             get { return MontoTransaccion; }
             set { MontoTransaccion = Utilidades.StringToHexa((Convert.ToDecimal(value) / 100).ToString("N2")).ToUpper(); }
@@ -75,8 +75,8 @@ namespace MerchantPOS.Verifone.Vx820
         {
             IndiceMasterKey = Utilidades.StringToHexa(Settings.Default.IndiceMasterKey);
             validacionDatos(ref __trazaVpos);
-            return Utilidades.HexToByteArray(IndiceMasterKey + LlaveTrabajo + minPIN + maxPIN + nullFlag + mensaje1 +
-                    separador + mensaje2 + separador + MensajeProcesado + separador + Flag3DES);
+            return Utilidades.HexToByteArray(IndiceMasterKey + LlaveTrabajo + minPIN + maxPIN + nullFlag + mensajeCompra +
+                    separador + mensajeMonto + separador + MensajeProcesado + separador + Flag3DES);
         }
         /* solo aplica para envio de EMV tarjeta con chip */
         internal byte[] E0B(MerchantPOS.Trazas.MensajeISO __trazaVpos)
@@ -85,7 +85,7 @@ namespace MerchantPOS.Verifone.Vx820
             IndiceMasterKey = Utilidades.StringToHexa(Settings.Default.IndiceMasterKey);
             validacionDatos(ref __trazaVpos);
             return Utilidades.HexToByteArray(TipoTransaccionEMV + IndicadorMonto + Utilidades.StringToHexa(__trazaVpos.DE004) + IndicadorMontoAdicional + MontoMontoAdicionalEMV + IndiceMasterKey 
-                +LlaveTrabajo + minPIN + maxPIN + nullFlag + mensaje1 +separador + mensaje2 + separador + MensajeProcesado + separador + Flag3DES);
+                +LlaveTrabajo + minPIN + maxPIN + nullFlag + mensajeCompra +separador + mensajeMonto + separador + MensajeProcesado + separador + Flag3DES);
         }
 
         internal byte[] E03(MerchantPOS.Trazas.MensajeISO __trazaVpos)
@@ -129,8 +129,8 @@ namespace MerchantPOS.Verifone.Vx820
         internal byte[] Z62(MerchantPOS.Trazas.MensajeISO __trazaVpos)
         {
             validacionDatos(ref __trazaVpos);
-            return Utilidades.HexToByteArray("2E"+Utilidades.StringToHexa(__trazaVpos.DE002) + separador + LlaveTrabajo + minPIN + maxPIN + nullFlag + mensaje1 +
-                    separador + mensaje2 + separador + MensajeProcesado + separador + Flag3DES);
+            return Utilidades.HexToByteArray("2E"+Utilidades.StringToHexa(__trazaVpos.DE002) + separador + LlaveTrabajo + minPIN + maxPIN + nullFlag + mensajeCompra +
+                    separador + mensajeMonto + separador + MensajeProcesado + separador + Flag3DES);
         }
 
         internal byte[] Z90()
@@ -143,40 +143,40 @@ namespace MerchantPOS.Verifone.Vx820
             return Utilidades.HexToByteArray(ModoLecturaH + DispositivoLecturaH);
         }
 
-        internal void validacionDatos(ref MerchantPOS.Trazas.MensajeISO __d)
+        internal void validacionDatos(ref MerchantPOS.Trazas.MensajeISO __trazaVpos)
         {
-            if (__d.DE004 == null) __d.DE004 = "0".PadLeft(12, '0');
-            mensaje2 = __d.DE004;
-            if (__d.DE056 == null) __d.DE056 = "1234567890ABCDEF1234567890ABCDEF";
-            LlaveTrabajo = Utilidades.StringToHexa(__d.DE056);
+            if (__trazaVpos.DE004 == null) __trazaVpos.DE004 = "0".PadLeft(12, '0');
+            mensajeMonto = __trazaVpos.DE004;
+            if (__trazaVpos.DE056 == null) __trazaVpos.DE056 = "1234567890ABCDEF1234567890ABCDEF";
+            LlaveTrabajo = Utilidades.StringToHexa(__trazaVpos.DE056);
         }
         
-        internal byte[] SeleccionVerificacionLlaves(out string __p)
+        internal byte[] SeleccionVerificacionLlaves(out string __siguienteOperacion)
         {
             if (Principal.financiero)
-                __p = "*" + Principal.detalles.codigoInicio;
+                __siguienteOperacion = "*" + Principal.detalles.codigoInicio;
             else
-                __p = "Z8";
+                __siguienteOperacion = "Z8";
             return Utilidades.HexToByteArray(Utilidades.StringToHexa(Settings.Default.IndiceMasterKey));
         }
 
-        internal byte[] Z3(int __i, out string __p)
+        internal byte[] Z3(int __texto, out string __siguienteOperacion)
         {
-            if (__i != 3)
-                __p = "FIN";
+            if (__texto != 3)
+                __siguienteOperacion = "FIN";
             else
-                __p = "E07";
-            return Utilidades.HexToByteArray(Utilidades.StringToHexa("3") + limpiarMsj + separador + ((__i == 1) ? mensaje3 : mensaje5) + separador + ((__i == 1) ? mensaje4 : mensaje6));
+                __siguienteOperacion = "E07";
+            return Utilidades.HexToByteArray(Utilidades.StringToHexa("3") + limpiarMsj + separador + ((__texto == 1) ? mensajeTransaccion : mensajePkActualizada) + separador + ((__texto == 1) ? mensajeCompletada : mensajePkCargada));
         }
 
-        internal byte[] Z8(out string __p)
+        internal byte[] Z8(out string __siguienteOperacion)
         {
             if (!Principal.financiero && Settings.Default.Solicitud_CargaPk)
-                __p = "*E06";
+                __siguienteOperacion = "*E06";
             else
             {
                 Principal.financiero = true;
-                __p = "FIN";
+                __siguienteOperacion = "FIN";
             }
             return Utilidades.HexToByteArray(MensajeInicial);
         }

@@ -11,17 +11,17 @@ namespace MerchantPOS.Verifone.Vx820
         public string MarcaTerminal { get; set; }
         public string ModeloTerminal { get; set; }
 
-        public string DatosTemporalPinPad(string Parm03)
+        public string DatosTemporalPinPad(string datosPinPad)
         {
             string DescripcionResul = string.Empty;
             try
             {
-                this.SerialTerminal = Parm03.Substring(0, 11).Replace("-", "");
-                this.VersionSistemaOp = Parm03.Substring(11, 8);
-                this.VersionAplicacion = Parm03.Substring(19, 6);
-                this.VersionKernel = Parm03.Substring(25, 7);
-                this.MarcaTerminal = Parm03.Substring(32, 1);
-                this.ModeloTerminal = Parm03.Substring(33, 2);
+                this.SerialTerminal = datosPinPad.Substring(0, 11).Replace("-", "");
+                this.VersionSistemaOp = datosPinPad.Substring(11, 8);
+                this.VersionAplicacion = datosPinPad.Substring(19, 6);
+                this.VersionKernel = datosPinPad.Substring(25, 7);
+                this.MarcaTerminal = datosPinPad.Substring(32, 1);
+                this.ModeloTerminal = datosPinPad.Substring(33, 2);
 
                 DescripcionResul = "00";
             }

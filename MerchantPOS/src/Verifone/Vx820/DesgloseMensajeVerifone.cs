@@ -153,7 +153,7 @@ namespace MerchantPOS.Verifone.Vx820
             return __traza.Substring(0, 2);
         }
 
-        internal string ParametrosPinPad(string __traza, out string __p)
+        internal string ParametrosPinPad(string __traza, out string __siguienteOperacion)
         {
             Principal.SerialTerminal = __traza.Substring(0, 11).Replace("-", "");
             int posicion_ = 11;
@@ -172,7 +172,7 @@ namespace MerchantPOS.Verifone.Vx820
 
             string __modeloTerminal = __traza.Substring(posicion_, 2);
 
-            __p = "V08";
+            __siguienteOperacion = "V08";
 
             return this.codigoOperacion;
         }

@@ -9,22 +9,22 @@ namespace MerchantPOS.Verifone.Vx820
         public string parametroPIN { get; set; }
         public string PinBlock { get; set; }
 
-        internal string ObtienePinblock(string parm01, char parm02)
+        internal string ObtienePinblock(string datos, char lectura)
         {
             string pinBlock =string.Empty;
-            switch (parm02)
+            switch (lectura)
             {
                 case 'B':
-                    this.OpcionesTeclado = parm01.Substring(0, 1);
-                    this.LongitudPin = parm01.Substring(1, 2);
-                    this.FormatoEncripcion = parm01.Substring(3, 2);
-                    pinBlock = parm01.Substring(5, 16);
+                    this.OpcionesTeclado = datos.Substring(0, 1);
+                    this.LongitudPin = datos.Substring(1, 2);
+                    this.FormatoEncripcion = datos.Substring(3, 2);
+                    pinBlock = datos.Substring(5, 16);
                     break;
 
                 case 'C':
-                    this.longitudPIN = parm01.Substring(0, 2);
-                    this.parametroPIN = parm01.Substring(2, 2);
-                    pinBlock = parm01.Substring(4, 16);
+                    this.longitudPIN = datos.Substring(0, 2);
+                    this.parametroPIN = datos.Substring(2, 2);
+                    pinBlock = datos.Substring(4, 16);
                     break;
 
                 default:

@@ -8,9 +8,9 @@ namespace MerchantPOS.Verifone.Vx820
         public string Codigo{ get;set;}
         public string Descripcion { get; set; }
 
-        public string statusOperacion(string Parm01)
+        public string statusOperacion(string codigo)
         {
-            if (Parm01 == "") Parm01 = "99";
+            if (codigo == "") codigo = "99";
 
             var a = new List<StatusOperacion>{
                new StatusOperacion{Codigo = "00",Descripcion = "Operación Exítosa, Transacción Completada"},
@@ -54,7 +54,7 @@ namespace MerchantPOS.Verifone.Vx820
                new StatusOperacion{Codigo = "F1",Descripcion = "Operación No Exítosa, Falla en la ejecución del Fallback por los dígitos incorrectos del Código de Servicio. "}
             
                 };
-            var z = a.Where(v => v.Codigo.Equals(Parm01));
+            var z = a.Where(v => v.Codigo.Equals(codigo));
             if (z.Count() <= 0)
                 return "Operación Invalida";
 

@@ -8,7 +8,7 @@ namespace MerchantPOS.Verifone.Vx820
         public string CodigoTeclado { get; set; }
         public string DescripcionTeclado { get; set; }
 
-        public string teclaPresionada(string Parm02)
+        public string teclaPresionada(string codigoTecla)
         {
 
             var a = new List<TeclaPresionada>{
@@ -37,7 +37,7 @@ namespace MerchantPOS.Verifone.Vx820
                     new TeclaPresionada{CodigoTeclado = "25",DescripcionTeclado = "Pulso el boton #"},
                     new TeclaPresionada{CodigoTeclado = "0?",DescripcionTeclado = "Pulso el boton CANCELAR"},
                    };
-            return a.Where(u => u.CodigoTeclado.Equals(Parm02)).SingleOrDefault()?.DescripcionTeclado;
+            return a.Where(u => u.CodigoTeclado.Equals(codigoTecla)).SingleOrDefault()?.DescripcionTeclado;
         }
     }
 }

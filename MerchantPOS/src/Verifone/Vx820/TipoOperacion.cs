@@ -4,10 +4,10 @@ namespace MerchantPOS.Verifone.Vx820
 {
     public class TipoOperacion
     {
-        public bool tipoOperacion(string Parm05)
+        public bool tipoOperacion(string operacion)
         {
             var c = new List<string> { "Z1", "Z2", "Z3", "Z8", "V11", "DSP" };
-            string encontrado = c.Find(r => r == Parm05);
+            string encontrado = c.Find(r => r == operacion);
             
             if (encontrado == null)
                 return true;
