@@ -127,7 +127,7 @@ namespace MerchantPOS
                             #region Solo aplica para transacciones finacieras
                             if (__operacion.Equals("HOST") || __operacion.Equals("DEB"))
                             { 
-                                chip = (msgISO_VPOS[22].ToString().Substring(0, 2) == "05") ? true : false;
+                                chip = msgISO_VPOS[22].Substring(0, 2) == "05";
                                 continuar = true;
                             }
                             #endregion

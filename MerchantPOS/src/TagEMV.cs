@@ -93,7 +93,7 @@ namespace MerchantPOS
                             if (item.Key.Equals(tag.ToString()))
                             {
                                 item.Value.Valor = __dataChip.Substring(__posicion, longitud);
-                                typeof(TagEMV).GetProperty(item.Key.ToString()).SetValue(null, item.Value.Valor.ToString(), null);
+                                typeof(TagEMV).GetProperty(item.Key).SetValue(null, item.Value.Valor, null);
                                 break;
                             }
                         }

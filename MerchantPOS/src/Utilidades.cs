@@ -73,7 +73,7 @@ namespace MerchantPOS
                 result += Convert.ToInt32(bin.Substring(cicle, posiciones), 2).ToString("X");
                 cicle += posiciones;
             }
-            return result.ToString();
+            return result;
         }
         //obtinene la fecha y hora con un formato espesifico
         public static string TiempoTxn()
@@ -111,7 +111,7 @@ namespace MerchantPOS
                 {
                     i = i - factor;
                     j = j - 1;
-                    Valores[j] = Convert.ToInt32(CadenaChar.ToString().Substring(i, (CadenaChar.Length - i)));
+                    Valores[j] = Convert.ToInt32(CadenaChar.Substring(i, (CadenaChar.Length - i)));
                     i = i + factor;
                 }
                 j = j + 1;
@@ -123,14 +123,10 @@ namespace MerchantPOS
         public static String StringHexToIntToChar(String input2)
         {
             String stroutput = string.Empty;
-            byte[] arr3 = new byte[input2.Length / 2];
-            int ctr = 0;
 
             for (int i = 0; i < input2.Length; i += 2)
             {
                 int decval2 = Convert.ToInt32(input2.Substring(i, 2), 16);
-                arr3[ctr] = Convert.ToByte(decval2);
-                ctr++;
                 stroutput += Char.ConvertFromUtf32(decval2);
             }
             return stroutput;

@@ -37,9 +37,9 @@ namespace MerchantPOS.Comunicacion
             if (!puertoCom.IsOpen)
             {
                 puertoCom.BaudRate = 19200;
-                puertoCom.Parity = (Parity)Enum.Parse(typeof(Parity), "None", true);
-                puertoCom.DataBits = int.Parse("8".ToUpperInvariant());
-                puertoCom.StopBits = (StopBits)Enum.Parse(typeof(StopBits), "1", true);
+                puertoCom.Parity = Parity.None;
+                puertoCom.DataBits = 8;
+                puertoCom.StopBits = StopBits.One;
                 puertoCom.WriteTimeout = 2200;
                 puertoCom.ReadTimeout = 6000;
                 try
@@ -191,7 +191,7 @@ namespace MerchantPOS.Comunicacion
                         interaccionPP.codigoRespuesta = "00";
                         interaccionPP.seguirProceso = control.Condicion;
 
-                        if (infoUSB.ambiente.ToString().Equals("Unix") && control.EsperaAdicional)
+                        if (infoUSB.ambiente.Equals("Unix") && control.EsperaAdicional)
                         {
                             control.Espera *= 2;
                         }

@@ -64,7 +64,7 @@ namespace MerchantPOS.Generalidades_PinPad
             };
 
             var tupla = from operacion in conjunto where operacion.Key.Equals(LlavesPinPad.fabricante) select operacion;
-            foreach (var transaccion in tupla.Select(l => new { Key = l.Key, Value = l.Value }))
+            foreach (var transaccion in tupla)
             {
                 __detalles = transaccion.Value;
                 __detalles.idFabricante = transaccion.Key;

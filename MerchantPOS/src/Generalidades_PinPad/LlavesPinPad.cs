@@ -102,7 +102,7 @@ namespace MerchantPOS.Generalidades_PinPad
                     for (; __totalIntentos < 3; __totalIntentos++)
                     {
                         idAuxiliar = __operacion;
-                        respuesta = ValidacionLlaves("01", ref idAuxiliar, __llave_a_enviar.ToString().ToUpper(),false);
+                        respuesta = ValidacionLlaves("01", ref idAuxiliar, __llave_a_enviar.ToUpper(),false);
 
                         if (respuesta.Equals("00"))
                         {
@@ -128,7 +128,7 @@ namespace MerchantPOS.Generalidades_PinPad
                                             __cargaAID = true;
                                     }
                                     else
-                                        respuesta = ValidacionLlaves("01", ref idAuxiliar, __llave_a_enviar.ToString().ToUpper(),true);
+                                        respuesta = ValidacionLlaves("01", ref idAuxiliar, __llave_a_enviar.ToUpper(),true);
                                     if (respuesta.Equals("00"))
                                         break;
                                     else
@@ -151,7 +151,7 @@ namespace MerchantPOS.Generalidades_PinPad
                             if (respuesta.Equals("16"))
                             {
                                 idAuxiliar = __operacion;
-                                respuesta = ValidacionLlaves("00", ref idAuxiliar, __llave_a_enviar.ToString().ToUpper(),false);
+                                respuesta = ValidacionLlaves("00", ref idAuxiliar, __llave_a_enviar.ToUpper(),false);
                             }
                         }
                     }

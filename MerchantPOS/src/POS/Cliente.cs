@@ -460,8 +460,6 @@ namespace MerchantPOS.POS
                 __iso[49] = null;
 
                 __iso[63] = int.Parse(Cedula).ToString("000000000000");
-
-                string _numTar = __iso[2];
             }
 
             __iso[41] = Terminal;

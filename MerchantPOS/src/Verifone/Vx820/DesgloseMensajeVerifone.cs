@@ -128,7 +128,7 @@ namespace MerchantPOS.Verifone.Vx820
                 if (this.lecturaDispositivo == 'E')
                 {
                     __datosVpos.DE022 = "051";
-                    this.codigoOperacion = this.OperacionChip(__codigoAdicional.Equals("E1A") ? true : false, ref __tagEMV, ref __datosVpos, ref __trazaToMercury, ref __codigoAdicional);
+                    this.codigoOperacion = this.OperacionChip(__codigoAdicional.Equals("E1A"), ref __tagEMV, ref __datosVpos, ref __trazaToMercury, ref __codigoAdicional);
                 }
                 else
                 {
