@@ -32,7 +32,7 @@ namespace MerchantPOS
         {
             //msgISO_VPOS: respuesta del Iso de la operacion
             //operacion: clave para operar en el PinPad
-            //infoTarjetaEmisora: solo aplica para recibos
+            //infoAdicional: solo aplica para recibos
             //__flag: comportamiento del ciclo cerrado (enclausurado)
             #region Variables
             string puertoEncontrado = string.Empty;
